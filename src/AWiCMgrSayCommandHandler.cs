@@ -1,0 +1,38 @@
+using System;
+
+using Pritebex.Remoting;
+
+namespace AdapterMonitor
+{
+    /// <summary>
+    /// Remote REFRESH command; the command data is passed along but not used by the refresh.
+    /// </summary>
+    [AWiCMgrCommandHandlerDeclaration("REFRESH")]
+    public class AWiCMgrSayCommandHandler : IAWiCMgrCommandHandler
+    {
+        delegate void OnReceiveDataDelegate(string data);
+
+        #region IAWiCMgrCommandHandler Members
+
+        public void ProcessCommand(IAWiCMgrManagementContext managementContext, IFolksyCommand folksyCommand)
+        {
+            IAWiCMgrEngine eng = managementContext.Engine;
+            String cmdData = folksyCommand.Data;
+
+            // Same rule as SET_POPUPS: the refresh only runs when the call arrives off the UI
+            // thread.
+            if (Program._adapterList.InvokeRequired)
+            {
+                Program._adapterList.Invoke(new OnReceiveDataDelegate(OnReceiveData), new object[] { cmdData });
+
+            }
+        }
+
+        private void OnReceiveData(string data)
+        {
+                Program._adapterList.onRefresh();
+        }
+
+        #endregion
+    }
+}
