@@ -1,6 +1,6 @@
 using System;
 
-using Pritebex.Remoting;
+using Atheros.Remoting;
 
 namespace AdapterMonitor
 {

@@ -1,6 +1,6 @@
 using System;
 
-using Pritebex.Remoting;
+using Atheros.Remoting;
 
 namespace AdapterMonitor
 {
@@ -19,7 +19,7 @@ namespace AdapterMonitor
         {
             IAWiCMgrEngine eng = managementContext.Engine;
             string data = folksyCommand.Data;
-            Guid guid = Pritebex.Remoting.Json.Parse<Guid>(data);
+            Guid guid = Atheros.Remoting.Json.Parse<Guid>(data);
 
             // The toggle is marshalled to the list's UI thread; a call made on the UI thread does
             // nothing.

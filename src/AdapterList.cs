@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 
 using DCAppLib;
+using Atheros.DCWlan;
 using System.Runtime.InteropServices;
 
 namespace AdapterMonitor

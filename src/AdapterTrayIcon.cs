@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.Collections;
 using System.Windows.Forms;
 
-using Pritebex.Remoting;
+using Atheros.Remoting;
 
 using AdapterMonitor.Properties;
-using Pritebex.DCWlan;
+using Atheros.DCWlan;
 using DCAppLib;
 
 namespace AdapterMonitor

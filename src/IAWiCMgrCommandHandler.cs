@@ -1,4 +1,4 @@
-using Pritebex.Remoting;
+using Atheros.Remoting;
 
 namespace AdapterMonitor
 {

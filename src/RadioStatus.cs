@@ -1,5 +1,5 @@
 using System;
-using AWiCRemoting;
+using AwiccmgrRemoting;
 
 namespace AdapterMonitor
 {
@@ -44,7 +44,7 @@ namespace AdapterMonitor
     {
         public void ProcessCommand(IAWiCMgrManagementContext managementContext, Atheros.Remoting.IFolksyCommand folksyCommand)
         {
-            IAWiCMgrManagementEngine engine = managementContext.Engine;
+            IAWiCMgrEngine engine = managementContext.Engine;
             String json = folksyCommand.Data;
 
             // The command payload is JSON mapped onto RadioStatus.
