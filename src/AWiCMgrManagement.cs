@@ -191,6 +191,7 @@ namespace AdapterMonitor
 
         private void SendBytes(byte[] bytes)
         {
+            _ipc.Send(bytes);
         }
 
         #endregion

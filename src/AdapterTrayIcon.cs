@@ -68,6 +68,9 @@ namespace AdapterMonitor
             //subscribe to context menu for display 
             TrayMessage += new TrayIconEventHandler(OnTrayMessage);
 
+            AddMenuItems();
+            AddClickEventhandlers();
+
             // Runs after TrayMessage is hooked, because RefreshAdapters can start the list form,
             // which may raise tray messages.
             RefreshAdapters();
@@ -311,6 +314,10 @@ namespace AdapterMonitor
             {
                 return false;
             }
+            foreach (DCAdapter adapter in adapters)
+            {
+                AddAdapter(adapter);
+            }
             DCTrace.TRACE(TR_LVL.DBG1, "awicmgr RefreshAdapters begin FrmAdapterList.StartACU()");
             // Called on every refresh, including each adapter arrival and each radio change.
             FrmAdapterList.StartACU();
@@ -375,6 +382,17 @@ namespace AdapterMonitor
 
         private void AddAdapter(DCAdapter adapter)
         {
+            if (!_adapters.ContainsKey(adapter.guid))
+            {
+                Adapter newAdapter = new Adapter(adapter);
+                _adapters.Add(adapter.guid, newAdapter);
+                RegisterAdapterNotifications(ref newAdapter);
+                // Named after the adapter, where RemoveAdapter looks for it.
+                MenuItem menuItem = new MenuItem(adapter.name, new EventHandler(OnStartACU));
+                menuItem.Name = adapter.name;
+                menuItem.Tag = newAdapter;
+                ContextMenu.MenuItems.Find(AWiCMgrRes._strTrayMenuStartAWiC, false)[0].MenuItems.Add(menuItem);
+            }
         }
 
         private void RemoveAdapter(DCAdapter adapter)
@@ -382,6 +400,7 @@ namespace AdapterMonitor
             Guid id = adapter.guid;
             if (_adapters.ContainsKey(id))
             {
+                _adapters[id].ShutdownAPConfig();
                 _adapters.Remove(id);
                 // Searches submenus too; only the first item whose name matches the adapter's name
                 // is disposed.
@@ -470,14 +489,14 @@ namespace AdapterMonitor
             {
                 case AdapterIconEvent.AdapterIconEvent_RadioState:                                      
                 
-                    // bRadioOn is passed on unchanged to SetRadioState below.
+                    // SetRadioState below is asked for the opposite of bRadioOn.
                     bool bRadioOn = adapter.IsRadioOn();
                     string strWngMsg = bRadioOn ? AWiCMgrRes._strWrngMsgRadioStateDisable
                                                 : AWiCMgrRes._strWrngMsgRadioStateEnable;
 
                     if (MessageBox.Show(strWngMsg, AWiCMgrRes._strWrngCapRadioState, MessageBoxButtons.OKCancel) == DialogResult.OK)
                     {
-                        SetRadioState(adapterIcon.Adapter.guid, bRadioOn);
+                        SetRadioState(adapterIcon.Adapter.guid, !bRadioOn);
                     }
                     break;
                 case AdapterIconEvent.AdapterIconEvent_Notifications:

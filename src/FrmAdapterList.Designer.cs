@@ -331,30 +331,35 @@ namespace AdapterMonitor
             this.viewMenuItemLargeicon.Name = "viewMenuItemLargeicon";
             resources.ApplyResources(this.viewMenuItemLargeicon, "viewMenuItemLargeicon");
             this.viewMenuItemLargeicon.Tag = DCAppLib.EXView.LargeIcon;
+            this.viewMenuItemLargeicon.Click += new System.EventHandler(this.IconToolStripMenuItem_Click);
             // 
             // viewMenuItemDetails
             // 
             this.viewMenuItemDetails.Name = "viewMenuItemDetails";
             resources.ApplyResources(this.viewMenuItemDetails, "viewMenuItemDetails");
             this.viewMenuItemDetails.Tag = DCAppLib.EXView.Details;
+            this.viewMenuItemDetails.Click += new System.EventHandler(this.IconToolStripMenuItem_Click);
             // 
             // viewMenuItemSmallicon
             // 
             this.viewMenuItemSmallicon.Name = "viewMenuItemSmallicon";
             resources.ApplyResources(this.viewMenuItemSmallicon, "viewMenuItemSmallicon");
             this.viewMenuItemSmallicon.Tag = DCAppLib.EXView.SmallIcon;
+            this.viewMenuItemSmallicon.Click += new System.EventHandler(this.IconToolStripMenuItem_Click);
             // 
             // viewMenuItemList
             // 
             this.viewMenuItemList.Name = "viewMenuItemList";
             resources.ApplyResources(this.viewMenuItemList, "viewMenuItemList");
             this.viewMenuItemList.Tag = DCAppLib.EXView.List;
+            this.viewMenuItemList.Click += new System.EventHandler(this.IconToolStripMenuItem_Click);
             // 
             // viewMenuItemTile
             // 
             this.viewMenuItemTile.Name = "viewMenuItemTile";
             resources.ApplyResources(this.viewMenuItemTile, "viewMenuItemTile");
             this.viewMenuItemTile.Tag = DCAppLib.EXView.Tile;
+            this.viewMenuItemTile.Click += new System.EventHandler(this.IconToolStripMenuItem_Click);
             // 
             // toolStripHelp
             // 

@@ -45,6 +45,7 @@ namespace AdapterMonitor
         public FrmAdapterList(ref AdapterTrayIcon trayIcon)
         {
             InitializeComponent();
+            adapterListView.ViewChange += new ViewChangeEventHandler(OnViewChange);
             // The form starts hidden and only appears through tray actions.
             this.Hide();
             this.Visible = false;
@@ -190,7 +191,17 @@ namespace AdapterMonitor
             List<AdapterView> adapterList = new List<AdapterView>();
             foreach (DCAdapter ada in adapters)
             {
+                AddAdapterIcon(_trayIcon.GetAdapter(ada.guid));
+                AdapterView view = new AdapterView();
+                view.Guid = ada.guid.ToString();
+                view.Name = ada.name;
+                view.SignalStrength = _adapterIcon[ada.guid].SignalStrength;
+                view.Mode = _adapterIcon[ada.guid].Mode;
+                view.ConnectionStatus = _adapterIcon[ada.guid].ConnectionStatus;
+                view.RadioState = _adapterIcon[ada.guid].RadioState;
+                adapterList.Add(view);
             }
+            RaiseAdapterListChanged(adapterList);
         }
 
         private void FrmAdapterList_Activated(object sender, EventArgs e)
@@ -204,9 +215,10 @@ namespace AdapterMonitor
             {
                 case TrayEvent.TrayEvent_OpenAM:
                 case TrayEvent.TrayEvent_DoubleClick:
-                    // The designer creates the form minimized and out of the taskbar, so restoring
-                    // WindowState is what brings it into view.
+                    // The designer creates the form minimized and out of the taskbar: it is
+                    // restored and shown.
                     this.WindowState = FormWindowState.Normal;
+                    this.Show();
                     break;
                 case TrayEvent.TrayEvent_Exit:
                     // This goes through FrmAdapterList_FormClosing, which decides whether the
@@ -932,6 +944,7 @@ namespace AdapterMonitor
                 _frmAbout = new About();
             }
             _frmAbout.WindowState = FormWindowState.Normal;
+            _frmAbout.Show();
         }
 
         private void SetViewChecked()

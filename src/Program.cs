@@ -57,7 +57,7 @@ namespace AdapterMonitor
 
             AdapterTrayIcon abc = new AdapterTrayIcon();
             _trayIcon = abc;
-            //hide the icon temporarily. icon Visible will be set to true after the form is loaded
+            //hide the icon temporarily. icon Visible will be set to true once the form and its notifications are set up
             abc.Visible = false;
 
             FrmAdapterList frm = new FrmAdapterList(ref abc);
@@ -78,6 +78,7 @@ namespace AdapterMonitor
 
 
             abc.RegisterGUINotifications(ref frm);
+            abc.Visible = true;
             _adapterList = frm;
 
              AWiCMgrEngine AWiCMgrEngine = null;
