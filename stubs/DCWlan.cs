@@ -299,11 +299,17 @@ namespace Atheros.DCWlan
                 device.name = now.name;
                 device.mode = now.mode;
                 device.softAP = now.softAP;
+                device.connection = now.connection;
+                device.signal = now.signal;
                 device.ssid = now.ssid;
                 device.channel = now.channel;
+                if (now.radio != before.radio)
+                {
+                    device.radio = now.radio;
+                    Raise(now.guid, DCEventType.ieee80211_radioonoff, "");
+                }
                 if (now.connection != before.connection)
                 {
-                    device.connection = now.connection;
                     DCEventType type = now.connection == DCConnectionStatus.DCConnectionStatusConnected ? DCEventType.wzc_link_up
                         : now.connection == DCConnectionStatus.DCConnectionStatusDisconnected ? DCEventType.wzc_link_down
                         : DCEventType.ieee80211_associating;
@@ -311,13 +317,7 @@ namespace Atheros.DCWlan
                 }
                 if (now.signal != before.signal)
                 {
-                    device.signal = now.signal;
                     Raise(now.guid, DCEventType.wlan_status_changed, "");
-                }
-                if (now.radio != before.radio)
-                {
-                    device.radio = now.radio;
-                    Raise(now.guid, DCEventType.ieee80211_radioonoff, "");
                 }
             }
             foreach (DCDevice before in _file)

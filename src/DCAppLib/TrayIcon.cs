@@ -19,6 +19,10 @@ namespace DCAppLib
         public TrayIcon()
         {
             _notifyIcon.Icon = new Icon(typeof(TrayIcon).Assembly.GetManifestResourceStream("AdapterMonitor.DCAppLib.TrayIcon.ico"));
+            // Under Mono the finalizer of a visible NotifyIcon, run on the finalizer thread when the
+            // process exits, can block on the X connection and hold the exit for 40 seconds; the
+            // icon goes with the process.
+            GC.SuppressFinalize(_notifyIcon);
         }
 
         /// <summary>
