@@ -58,7 +58,7 @@ namespace AdapterMonitor
             AdapterTrayIcon abc = new AdapterTrayIcon();
             _trayIcon = abc;
             //hide the icon temporarily. icon Visible will be set to true once the form and its notifications are set up
-            abc.Visible = true;
+            abc.Visible = false;
 
             FrmAdapterList frm = new FrmAdapterList(ref abc);
 
