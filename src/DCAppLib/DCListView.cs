@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Configuration;
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace DCAppLib
@@ -9,7 +10,8 @@ namespace DCAppLib
 
     /// <summary>
     /// A list view switched by EXView, with its own view menu and the column widths kept in the
-    /// program's settings.
+    /// program's settings. In the Details view a cell after the first column shows its text up to
+    /// the first ';': what follows names the cell's images, which the list does not draw.
     /// </summary>
     public class DCListView : ListView
     {
@@ -22,6 +24,45 @@ namespace DCAppLib
         private ContextMenuStrip _viewMenu;
 
         public event ViewChangeEventHandler ViewChange;
+
+        public DCListView()
+        {
+            OwnerDraw = true;
+        }
+
+        protected override void OnDrawColumnHeader(DrawListViewColumnHeaderEventArgs e)
+        {
+            e.DrawDefault = true;
+        }
+
+        protected override void OnDrawItem(DrawListViewItemEventArgs e)
+        {
+            e.DrawDefault = View != View.Details;
+        }
+
+        protected override void OnDrawSubItem(DrawListViewSubItemEventArgs e)
+        {
+            if (e.ColumnIndex == 0)
+            {
+                e.DrawDefault = true;
+                return;
+            }
+            string text = e.SubItem.Text;
+            int end = text.IndexOf(';');
+            if (end >= 0)
+            {
+                text = text.Substring(0, end);
+            }
+            bool selected = e.Item.Selected && FullRowSelect && (Focused || !HideSelection);
+            e.DrawBackground();
+            if (selected)
+            {
+                e.Graphics.FillRectangle(SystemBrushes.Highlight, e.Bounds);
+            }
+            TextRenderer.DrawText(e.Graphics, text, e.SubItem.Font, e.Bounds,
+                selected ? SystemColors.HighlightText : e.SubItem.ForeColor,
+                TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
+        }
 
         public void Init(IContainer components)
         {
