@@ -54,10 +54,13 @@ namespace DCAppLib
                 text = text.Substring(0, end);
             }
             bool selected = e.Item.Selected && FullRowSelect && (Focused || !HideSelection);
-            e.DrawBackground();
             if (selected)
             {
                 e.Graphics.FillRectangle(SystemBrushes.Highlight, e.Bounds);
+            }
+            else
+            {
+                e.DrawBackground();
             }
             TextRenderer.DrawText(e.Graphics, text, e.SubItem.Font, e.Bounds,
                 selected ? SystemColors.HighlightText : e.SubItem.ForeColor,
