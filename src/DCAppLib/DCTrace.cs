@@ -7,17 +7,17 @@ namespace DCAppLib
     public class DCTrace
     {
         /// <summary>
-        /// Creates the single instance on first use; the write itself is serialised by _logLockObj.
+        /// Creates the single instance on first use; that and the write are serialised by _logLockObj.
         /// </summary>
         public static void TRACE(TR_LVL level, string msg)
         {
-            if (me == null)
-            {
-                me = new DCTrace();
-                me.Init();
-            }
             lock (_logLockObj)
             {
+                if (me == null)
+                {
+                    me = new DCTrace();
+                    me.Init();
+                }
                 me.Trace(level, msg);
             }
         }
@@ -28,12 +28,15 @@ namespace DCAppLib
         /// </summary>
         public static void TRACE(Exception e)
         {
-            if (me == null)
+            lock (_logLockObj)
             {
-                me = new DCTrace();
-                me.Init();
+                if (me == null)
+                {
+                    me = new DCTrace();
+                    me.Init();
+                }
+                me.TraceStack(e.Message);
             }
-            me.TraceStack(e.Message);
         }
 
         void TraceStack(string sMessage)
@@ -128,9 +131,8 @@ namespace DCAppLib
 
                     // An existing file already at the limit is rotated before any new line is
                     // appended.
-                    if (_CurSize >= _MaxFileSize)
+                    if (_CurSize >= _MaxFileSize && BackupLogFile())
                     {
-                        BackupLogFile();
                         _CurSize = 0;
                     }
                 }
@@ -147,7 +149,11 @@ namespace DCAppLib
             }
         }
 
-        void BackupLogFile()
+        /// <summary>
+        /// False when the file could not be moved: its size stays counted, so the next write tries
+        /// again.
+        /// </summary>
+        bool BackupLogFile()
         {
             try
             {
@@ -157,12 +163,16 @@ namespace DCAppLib
                     File.Move(_LogFileDir + _CurLogFile, _LogFileDir + backfilename);
                 }
             }
-            catch{}
+            catch
+            {
+                return false;
+            }
+            return true;
         }
 
         void Trace(TR_LVL level, string msg)
         {
-            if (_LogEnabled == 0)
+            if (_LogEnabled == 0 || level > _Loglevel)
                 return;
 
             int threadId = System.Threading.Thread.CurrentThread.ManagedThreadId;
@@ -191,20 +201,18 @@ namespace DCAppLib
 
             try
             {
-                StreamWriter sr = new StreamWriter(filenamestr, true);
-                if (sr != null)
+                using (StreamWriter sr = new StreamWriter(filenamestr, true))
                 {
                     sr.WriteLine(msg);
-                    // Size is counted in message characters without the line break, so rollover
-                    // happens near the limit rather than exactly at it.
-                    _CurSize += msg.Length;
-                    if (_CurSize > _MaxFileSize)
-                    {
-                        BackupLogFile();
-                        _CurSize = 0;
-                    }
                 }
-                sr.Close();
+                // Size is counted in message characters without the line break, so rollover
+                // happens near the limit rather than exactly at it. The file is closed before it
+                // is moved.
+                _CurSize += msg.Length;
+                if (_CurSize > _MaxFileSize && BackupLogFile())
+                {
+                    _CurSize = 0;
+                }
             }
             catch
             {

@@ -1,7 +1,10 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Atheros.DCWlan;
+using DCAppLib;
 using Microsoft.Win32;
 using Xunit;
 
@@ -79,6 +82,51 @@ namespace AdapterMonitor.Tests
                 Assert.Equal(new[] { "List" }, Checked(viewMenu));
                 Assert.Equal(new[] { "List" }, Checked(viewDropDown));
             }
+        }
+
+        [Fact]
+        public void LogKeepsToItsLevelAndBacksUpTheFullFileOnceItCan()
+        {
+            string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N")) + "/";
+            Directory.CreateDirectory(dir);
+            DCTrace trace = new DCTrace();
+            Set(trace, "_LogEnabled", 2);
+            Set(trace, "_LogFileDir", dir);
+            Set(trace, "_MaxFileSize", 100);
+            Set(trace, "_Loglevel", TR_LVL.WRN);
+            // Backups of this minute and the next stand already, so the first move fails.
+            string[] backups = { dir + DateTime.Now.ToString("yy-MM-dd-hh-mm") + ".log", dir + DateTime.Now.AddMinutes(1).ToString("yy-MM-dd-hh-mm") + ".log" };
+            File.WriteAllText(backups[0], "");
+            File.WriteAllText(backups[1], "");
+            try
+            {
+                Trace(trace, TR_LVL.DBG1, "debug");
+                Trace(trace, TR_LVL.ERR, new string('e', 100));
+                string log = Directory.GetFiles(dir, "*CurrentLog.log").Single();
+                Assert.DoesNotContain("debug", File.ReadAllText(log));
+
+                File.Delete(backups[0]);
+                File.Delete(backups[1]);
+                Trace(trace, TR_LVL.WRN, "warning");
+                Assert.False(File.Exists(log));
+                string backup = Directory.GetFiles(dir).Single();
+                Assert.Contains(new string('e', 100), File.ReadAllText(backup));
+                Assert.Contains("warning", File.ReadAllText(backup));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        private static void Set(DCTrace trace, string field, object value)
+        {
+            typeof(DCTrace).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(trace, value);
+        }
+
+        private static void Trace(DCTrace trace, TR_LVL level, string msg)
+        {
+            typeof(DCTrace).GetMethod("Trace", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(trace, new object[] { level, msg });
         }
 
         private static string[] Checked(ToolStripDropDownItem menu)
