@@ -211,6 +211,10 @@ namespace AdapterMonitor
 
         public void Dispose()
         {
+            _awiCMgrEngine.StateChanged -= AWiCMgrEngine_StateChanged;
+            Program._adapterList.AdpaterListChanged -= new EventHandler<MyEventArgs>(AdpaterListChanged);
+            Program._adapterList.AdpaterListRemove -= new EventHandler<MyRemoveEventArgs>(AdpaterListRemove);
+            Program._adapterList.AdpaterListAdd -= new EventHandler<MyAddEventArgs>(AdpaterListAdd);
             _ipc.Dispose();
         }
 

@@ -77,6 +77,7 @@ namespace AdapterMonitor
             //guid is use to have unique to select ListViewItem.Name
             Item.Name = adapterIcon.Adapter.guid.ToString();
             Item.ToolTipText = Item.Text + "\n";
+            Items.Add(Item);
             Columns[0].AutoResize(ColumnHeaderAutoResizeStyle.ColumnContent);
             Item.ImageIndex = GetImageIndex(adapterIcon);
 
@@ -101,8 +102,7 @@ namespace AdapterMonitor
                 Columns[i].AutoResize(i == 4 ? ColumnHeaderAutoResizeStyle.ColumnContent : ColumnHeaderAutoResizeStyle.HeaderSize);
             }
             /*ToolTip*/
-            Item.ToolTipText = str;
-            Items.Add(Item);
+            Item.ToolTipText += str;
             //
             //bind ListViewItem and AdapterIcon object together so that
             //we can handle icon events

@@ -337,6 +337,7 @@ namespace AdapterMonitor
         public void RegisterGUINotifications(ref FrmAdapterList frmMainGui)
         {
             _frmMainGui = frmMainGui;
+            TrayMessage += new TrayIconEventHandler(_frmMainGui.OnTrayMessage);
             //
             //for all existing adapters, register GUI notifications
             //
@@ -362,7 +363,6 @@ namespace AdapterMonitor
                     //
                     //notify adapter of the existing adapter UI
                     //
-                    TrayMessage += new TrayIconEventHandler(_frmMainGui.OnTrayMessage);
                     adapter.AdapterAddRemove += new AdapterAddRemoveEventHandler(_frmMainGui.OnAdapterAddRemove);
                     adapter.AdapterConnect += new AdpaterConnectEventHandler(_frmMainGui.OnAdapterConnect);
                     adapter.RadioState += new RadioStateEventHandler(_frmMainGui.OnRadioState);

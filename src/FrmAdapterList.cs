@@ -656,6 +656,7 @@ namespace AdapterMonitor
                     res = true;
                 }
             }
+            p.Dispose();
             return res;
         }
 
@@ -737,6 +738,11 @@ namespace AdapterMonitor
             {
                 DCTrace.TRACE(ex);
 
+            }
+            finally
+            {
+                if (subKey != null)
+                    subKey.Close();
             }
 
             return sPath + "\\";

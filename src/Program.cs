@@ -42,7 +42,7 @@ namespace AdapterMonitor
             DCTrace.TRACE(TR_LVL.ERR, "Awic manager start....");
             AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(OnCurrentDomainUnhandledException);
 
-            ServiceController sc = new ServiceController("Wlansvc");
+            using (ServiceController sc = new ServiceController("Wlansvc"))
             if (sc.Status == ServiceControllerStatus.Stopped) 
             {
                 MessageBox.Show(AWiCMgrRes._strWLanAutoConfiServiceInfo, AWiCMgrRes._strTrayIconText, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);

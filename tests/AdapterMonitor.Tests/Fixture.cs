@@ -51,7 +51,7 @@ namespace AdapterMonitor.Tests
         /// </summary>
         public void Open()
         {
-            Form.OnTrayMessage(Tray, new TrayIconEventArgs(TrayEvent.TrayEvent_DoubleClick, ""));
+            Tray.TrayMessage(Tray, new TrayIconEventArgs(TrayEvent.TrayEvent_DoubleClick, ""));
         }
 
         public void Expose()

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net.Sockets;
 using System.Windows.Forms;
@@ -32,6 +33,24 @@ namespace AdapterMonitor.Tests
                     List<AdapterView> adapters = Json.Parse<List<AdapterView>>(evt.Data);
                     Assert.Equal(new[] { "Strong;3;", "None;19;13;" }, adapters.Select(a => a.SignalStrength));
                 }
+            }
+        }
+
+        [Fact]
+        public void TrayMessagesReachTheWindowsOnceWhateverTheAdapters()
+        {
+            using (Fixture fixture = new Fixture())
+            {
+                fixture.Open();
+                Assert.True(fixture.Form.Visible);
+                fixture.Tray.TrayMessage(fixture.Tray, new TrayIconEventArgs(TrayEvent.TrayEvent_ClickAbout, ""));
+                About about = Application.OpenForms.OfType<About>().Single();
+                Assert.True(about.Visible);
+                about.Close();
+
+                File.WriteAllLines(fixture.Path, new[] { Fixture.Usb, Fixture.Pci });
+                Fixture.PumpUntil(() => fixture.List.Items.Count == 2);
+                Assert.Equal(2, fixture.Tray.TrayMessage.GetInvocationList().Length);
             }
         }
     }
