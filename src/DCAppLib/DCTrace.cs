@@ -130,7 +130,7 @@ namespace DCAppLib
                     sr.Close();
 
                     // An existing file already at the limit is rotated before any new line is
-                    // appended.
+                    // appended; if it can't be moved, the next write tries again.
                     if (_CurSize >= _MaxFileSize && BackupLogFile())
                     {
                         _CurSize = 0;
