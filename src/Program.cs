@@ -55,14 +55,14 @@ namespace AdapterMonitor
 
 
 
-            AdapterTrayIcon abc = new AdapterTrayIcon();
-            _trayIcon = abc;
+            AdapterTrayIcon trayIcon = new AdapterTrayIcon();
+            _trayIcon = trayIcon;
             //hide the icon temporarily. icon Visible will be set to true once the form and its notifications are set up
-            abc.Visible = false;
+            trayIcon.Visible = false;
 
-            FrmAdapterList frm = new FrmAdapterList(ref abc);
+            FrmAdapterList frm = new FrmAdapterList(ref trayIcon);
 
-            ProcessSingletonManager op = new ProcessSingletonManager(DCAppLib.CustomizeLib.CompanyNameShort("Atheros") + "adapterMonitor", frm);
+            ProcessSingletonManager singletonManager = new ProcessSingletonManager(DCAppLib.CustomizeLib.CompanyNameShort("Atheros") + "adapterMonitor", frm);
 
             bool isUiEnable = false;
 
@@ -77,13 +77,11 @@ namespace AdapterMonitor
             }
 
 
-            abc.RegisterGUINotifications(ref frm);
-            abc.Visible = true;
+            trayIcon.RegisterGUINotifications(ref frm);
+            trayIcon.Visible = true;
             _adapterList = frm;
 
-             AWiCMgrEngine AWiCMgrEngine = null;
-             AWiCMgrEngine = new AWiCMgrEngine();
-              AWiCMgrManagement.Expose(AWiCMgrEngine);
+            AWiCMgrManagement.Expose(new AWiCMgrEngine());
                           
             SystemEvents.PowerModeChanged += new PowerModeChangedEventHandler(SystemEvents_PowerModeChanged);
             Application.Run();
