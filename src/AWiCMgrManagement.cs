@@ -29,8 +29,7 @@ namespace AdapterMonitor
         /// <returns>The management instance.</returns>
         public static IDisposable Expose(IAWiCMgrEngine awiCMgr)
         {
-            AWiCMgrManagement management = new AWiCMgrManagement(awiCMgr);
-            return management;
+            return new AWiCMgrManagement(awiCMgr);
         }
 
         /// <summary>
@@ -92,8 +91,7 @@ namespace AdapterMonitor
         /// <param name="type">Command type.</param>
         private void AddCommandHandler<T>(string type) where T: IAWiCMgrCommandHandler
         {
-            Type t = typeof(T);
-            T handler = (T)Activator.CreateInstance(t);
+            T handler = Activator.CreateInstance<T>();
             _awiCMgrCommandDispatcher.AddCommandHandler(type, handler);
         }
         #endregion

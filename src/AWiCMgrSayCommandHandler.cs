@@ -16,7 +16,6 @@ namespace AdapterMonitor
 
         public void ProcessCommand(IAWiCMgrManagementContext managementContext, IFolksyCommand folksyCommand)
         {
-            IAWiCMgrEngine eng = managementContext.Engine;
             String cmdData = folksyCommand.Data;
 
             // Same rule as SET_POPUPS: the refresh only runs when the call arrives off the UI

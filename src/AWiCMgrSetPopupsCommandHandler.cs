@@ -17,7 +17,6 @@ namespace AdapterMonitor
 
         public void ProcessCommand(IAWiCMgrManagementContext managementContext, IFolksyCommand folksyCommand)
         {
-            IAWiCMgrEngine eng = managementContext.Engine;
             string data = folksyCommand.Data;
             Guid guid = Atheros.Remoting.Json.Parse<Guid>(data);
 

@@ -44,7 +44,6 @@ namespace AdapterMonitor
     {
         public void ProcessCommand(IAWiCMgrManagementContext managementContext, Atheros.Remoting.IFolksyCommand folksyCommand)
         {
-            IAWiCMgrEngine engine = managementContext.Engine;
             String json = folksyCommand.Data;
 
             // The command payload is JSON mapped onto RadioStatus.
