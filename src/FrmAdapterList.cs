@@ -103,12 +103,12 @@ namespace AdapterMonitor
             // Event will be null if there are no subscribers
             if (handler != null)
             {
-                Action<string> copyOfEvent = delegate(string tmp)
+                Action<string> action = delegate(string adapterGuid)
                 {
-                    handler(this, new MyRemoveEventArgs(tmp));
+                    handler(this, new MyRemoveEventArgs(adapterGuid));
                 };
 
-                BeginInvoke(copyOfEvent, guid);
+                BeginInvoke(action, guid);
             }
         }
 
@@ -128,12 +128,12 @@ namespace AdapterMonitor
             // Event will be null if there are no subscribers
             if (handler != null)
             {
-                Action<AdapterView> copyOfEvent = delegate(AdapterView tmp)
+                Action<AdapterView> action = delegate(AdapterView view)
                 {
-                    handler(this, new MyAddEventArgs(tmp));
+                    handler(this, new MyAddEventArgs(view));
                 };
 
-                BeginInvoke(copyOfEvent, adapter);
+                BeginInvoke(action, adapter);
             }
         }
  
@@ -187,7 +187,6 @@ namespace AdapterMonitor
                 return;
             }
 
-            string str_InterfaceName = string.Empty;
             List<AdapterView> adapterList = new List<AdapterView>();
             foreach (DCAdapter ada in adapters)
             {
@@ -526,14 +525,14 @@ namespace AdapterMonitor
                 }
             }
         }
-        private void RemoveAdapterIcon(DCAdapter adapterIcon)
+        private void RemoveAdapterIcon(DCAdapter adapter)
         {
             // The row is removed before the dictionary entry. SortedList.Remove returns false for
             // an absent key and does not throw.
-            adapterListView.RemoveRow(adapterIcon);
+            adapterListView.RemoveRow(adapter);
 
-            _adapterIcon.Remove(adapterIcon.guid);
-            RaiseAdapterListRemove(adapterIcon.guid.ToString());
+            _adapterIcon.Remove(adapter.guid);
+            RaiseAdapterListRemove(adapter.guid.ToString());
         }
         private void AddViewMenu()
         {
@@ -687,9 +686,8 @@ namespace AdapterMonitor
         {
             bool res = false;
             Process p = new Process();
-            string sPath = GetACUInstallPath();
 
-            p.StartInfo.WorkingDirectory = sPath ;
+            p.StartInfo.WorkingDirectory = GetACUInstallPath();
             p.StartInfo.FileName = CustomizeLib.CustAWiCName("AWiC") + ".exe";
             // If the executable is not in the registered install folder, the startup folder is
             // tried instead. Its existence there is not checked before Start.
@@ -722,11 +720,10 @@ namespace AdapterMonitor
             // the result is a lone "\".
             string sPath = "";
             RegistryKey subKey = null;
-            RegistryKey localMachineKey = Microsoft.Win32.Registry.LocalMachine;
 
             try
             {
-                subKey = localMachineKey.OpenSubKey(@"Software\Atheros\AWiC");
+                subKey = Registry.LocalMachine.OpenSubKey(@"Software\Atheros\AWiC");
                 if (subKey == null)
                 {
                     return sPath;
