@@ -42,14 +42,14 @@ namespace AdapterMonitor
         {
             int iImageIndex = -1;
             Guid guid = adapterIcon.Adapter.guid;
-            string str = RegLib.GetDriverData(guid, "MatchingDeviceId");
+            string deviceId = RegLib.GetDriverData(guid, "MatchingDeviceId");
             // Picks the icon by hardware ID substring: index 1 for the PCI match, 0 for the USB
             // match, and -1 (no image) for anything else.
-            if (str.Contains("pci\\ven_168c"))
+            if (deviceId.Contains("pci\\ven_168c"))
             {
                 iImageIndex = 1;
             }
-            else if (str.Contains("usb\\vid_0cf3"))
+            else if (deviceId.Contains("usb\\vid_0cf3"))
             {
                iImageIndex = 0;
             }
@@ -72,50 +72,49 @@ namespace AdapterMonitor
         public void AddRow(AdapterIcon adapterIcon)
         {
             BeginUpdate();
-            string str = "";
-            ListViewItem Item = new ListViewItem(adapterIcon.Adapter.name);
+            string toolTip = "";
+            ListViewItem item = new ListViewItem(adapterIcon.Adapter.name);
             //guid is use to have unique to select ListViewItem.Name
-            Item.Name = adapterIcon.Adapter.guid.ToString();
-            Item.ToolTipText = Item.Text + "\n";
-            Items.Add(Item);
-            Columns[0].AutoResize(ColumnHeaderAutoResizeStyle.ColumnContent);
-            Item.ImageIndex = GetImageIndex(adapterIcon);
+            item.Name = adapterIcon.Adapter.guid.ToString();
+            item.ToolTipText = item.Text + "\n";
+            Items.Add(item);
+            Columns[(int)ColHeaderId.Col_Adapter_Name].AutoResize(ColumnHeaderAutoResizeStyle.ColumnContent);
+            item.ImageIndex = GetImageIndex(adapterIcon);
 
             // Slot 0 is never filled. The loop below fills every column from 1 up, so it needs at
             // least 5 columns; with 2 to 4 columns it hits a null entry.
-            ListViewItem.ListViewSubItem[] SubItem = new ListViewItem.ListViewSubItem[this._numColumns];
-            if (_numColumns > 4)
+            ListViewItem.ListViewSubItem[] subItems = new ListViewItem.ListViewSubItem[this._numColumns];
+            if (_numColumns > (int)ColHeaderId.Col_Radio_State)
             {
-                SubItem[1] = new ListViewItem.ListViewSubItem(Item, adapterIcon.ConnectionStatus);
-                SubItem[2] = new ListViewItem.ListViewSubItem(Item, adapterIcon.SignalStrength);
-                SubItem[3] = new ListViewItem.ListViewSubItem(Item, adapterIcon.Mode);
-                SubItem[4] = new ListViewItem.ListViewSubItem(Item, adapterIcon.RadioState);
+                subItems[(int)ColHeaderId.Col_Connection_Status] = new ListViewItem.ListViewSubItem(item, adapterIcon.ConnectionStatus);
+                subItems[(int)ColHeaderId.Col_Signal_Strength] = new ListViewItem.ListViewSubItem(item, adapterIcon.SignalStrength);
+                subItems[(int)ColHeaderId.Col_Operation_Mode] = new ListViewItem.ListViewSubItem(item, adapterIcon.Mode);
+                subItems[(int)ColHeaderId.Col_Radio_State] = new ListViewItem.ListViewSubItem(item, adapterIcon.RadioState);
             }
             for (int i = 1; i < _numColumns; i++)
             {
-                SubItem[i].Tag = adapterIcon;
-                Item.SubItems.Add(SubItem[i]);
+                subItems[i].Tag = adapterIcon;
+                item.SubItems.Add(subItems[i]);
                 /*ToolTip*/
-                str += Columns[i].Text + ": ";
-                str += SubItem[i].Text + "\n";
+                toolTip += Columns[i].Text + ": ";
+                toolTip += subItems[i].Text + "\n";
                 //make row text values wide enough
-                Columns[i].AutoResize(i == 4 ? ColumnHeaderAutoResizeStyle.ColumnContent : ColumnHeaderAutoResizeStyle.HeaderSize);
+                Columns[i].AutoResize(i == (int)ColHeaderId.Col_Radio_State ? ColumnHeaderAutoResizeStyle.ColumnContent : ColumnHeaderAutoResizeStyle.HeaderSize);
             }
             /*ToolTip*/
-            Item.ToolTipText += str;
+            item.ToolTipText += toolTip;
             //
             //bind ListViewItem and AdapterIcon object together so that
             //we can handle icon events
             //
-            Item.Tag = adapterIcon;
+            item.Tag = adapterIcon;
             EndUpdate();
         }
 
         public int GetBiggestAdapterNameLength()
         {
             int biggestLen = 0;
-            ListView.ListViewItemCollection items = Items;
-            foreach (ListViewItem item in items)
+            foreach (ListViewItem item in Items)
             {
                 if(biggestLen < item.Text.Length)
                 {
@@ -142,20 +141,18 @@ namespace AdapterMonitor
         private void UpdateToolTip(ref ListViewItem listViewItem)
         {
             /*ToolTip*/
-            string str = listViewItem.Text + "\n";
+            string toolTip = listViewItem.Text + "\n";
             for (int i = 1; i < _numColumns; i++)
             {
-                str += Columns[i].Text + ": ";
-                str += listViewItem.SubItems[i].Text + "\n";
+                toolTip += Columns[i].Text + ": ";
+                toolTip += listViewItem.SubItems[i].Text + "\n";
             }
-            listViewItem.ToolTipText = str;
+            listViewItem.ToolTipText = toolTip;
         }
 
         public ListViewItem GetCurrentSelectedItem()
         {
-            ListView.SelectedListViewItemCollection selectedIems = SelectedItems;
-
-            foreach (ListViewItem item in selectedIems)
+            foreach (ListViewItem item in SelectedItems)
             {
                 // Returns the first selected item, or null when nothing is selected.
                 return item;
