@@ -110,14 +110,6 @@ namespace AdapterMonitor
 
         private void UpdateTrayText()
         {
-            // Indexed by the signal strength enum value, so it must keep one entry per level in
-            // enum order, starting with "none" at 0; a value past 4 throws.
-            String[] signalStrengths = {AWiCMgrRes._strNone,
-                                    AWiCMgrRes._strSignalWeak,
-                                    AWiCMgrRes._strSignalGood,
-                                    AWiCMgrRes._strSignalStrong,
-                                    AWiCMgrRes._strSignalExcellant 
-                                   };
             String strTextAll = "";
             IList<Guid> guids = _adapters.Keys;
             bool bConnected = false;
@@ -130,8 +122,10 @@ namespace AdapterMonitor
                     adapter.Interface.connectionStatus == DCConnectionStatus.DC_CONNECTION_STATUS_CONNECTED)
                 {
                     strTextAll += adapter.Interface.currentSSID + "\n";
+                    // AdapterIcon.strSignal is indexed by the signal strength enum value; a value
+                    // past 4 throws.
                     strTextAll += AWiCMgrRes._strTrayMouseoverSignal +
-                        signalStrengths[(int)adapter.Interface.currentSignal.strength] + "\n";
+                        AdapterIcon.strSignal[(int)adapter.Interface.currentSignal.strength] + "\n";
                     strTextAll += AWiCMgrRes._strTrayMouseoverChannel +
                         adapter.Interface.currentChannel.ToString() + "\n\n";
                     bConnected = true;
@@ -174,11 +168,11 @@ namespace AdapterMonitor
             ContextMenu = new ContextMenu();
             foreach (string strMenuItemText in arrMenuItemText)
             {
-                MenuItem menuId = new MenuItem(strMenuItemText, handlers[i++]);
+                MenuItem menuItem = new MenuItem(strMenuItemText, handlers[i++]);
                 // The item is named after its text so OnEnableDisableNotification can find it with
                 // Find by that text.
-                menuId.Name = strMenuItemText;
-                ContextMenu.MenuItems.Add(menuId);
+                menuItem.Name = strMenuItemText;
+                ContextMenu.MenuItems.Add(menuItem);
             }
         }
 
@@ -453,16 +447,16 @@ namespace AdapterMonitor
 
                adapterIcon.InitWlanData(adapter);
                RefreshAdapters();
-               AdapterView adpterView = new AdapterView();
+               AdapterView adapterView = new AdapterView();
                
-               adpterView.Name = adapter.Device.name;
-               adpterView.Guid = adapterIcon.Adapter.guid.ToString();
-               adpterView.ConnectionStatus = adapterIcon.ConnectionStatus;
-               adpterView.SignalStrength = adapterIcon.SignalStrength;
-               adpterView.Mode = adapterIcon.Mode;
-               adpterView.RadioState = adapterIcon.RadioState;
+               adapterView.Name = adapter.Device.name;
+               adapterView.Guid = adapterIcon.Adapter.guid.ToString();
+               adapterView.ConnectionStatus = adapterIcon.ConnectionStatus;
+               adapterView.SignalStrength = adapterIcon.SignalStrength;
+               adapterView.Mode = adapterIcon.Mode;
+               adapterView.RadioState = adapterIcon.RadioState;
 
-               return adpterView;
+               return adapterView;
             }
             return null;
         }
@@ -526,11 +520,11 @@ namespace AdapterMonitor
                     //
                     //format explicit messages
                     //                    
-                    string str = adapterName + "\n" + e.description;
+                    string message = adapterName + "\n" + e.description;
                     //
                     //show balloon
                     //
-                    ShowBalloon(AWiCMgrRes._strTrayBalloonCaption, str, NotifyInfoFlags.Info, 2000);
+                    ShowBalloon(AWiCMgrRes._strTrayBalloonCaption, message, NotifyInfoFlags.Info, 2000);
                 }
             }
 
