@@ -406,10 +406,10 @@ namespace AdapterMonitor
                 }
                 if (adapterIcon.PrevSignalStrength != signal)
                 {
-                    int strenth = (int)signal;
+                    int strength = (int)signal;
                     // Values 0 to 4 index AdapterIcon.strSignal, for example 3 gives strSignal[3].
                     // Anything else, such as -1 or 5, shows the unknown text.
-                    adapterIcon.SignalStrength = (strenth >= 0 && strenth < 5) ?  AdapterIcon.strSignal[strenth] : AWiCMgrRes._strUnknown;
+                    adapterIcon.SignalStrength = (strength >= 0 && strength < 5) ?  AdapterIcon.strSignal[strength] : AWiCMgrRes._strUnknown;
                     adapterListView.UpdateField(adapterIcon, ColHeaderId.Col_Signal_Strength, adapterIcon.SignalStrength);
                     // This is updated only when a different strength arrives, so unchanged
                     // readings never redraw the column.

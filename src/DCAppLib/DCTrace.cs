@@ -13,12 +13,12 @@ namespace DCAppLib
         {
             lock (_logLockObj)
             {
-                if (me == null)
+                if (_instance == null)
                 {
-                    me = new DCTrace();
-                    me.Init();
+                    _instance = new DCTrace();
+                    _instance.Init();
                 }
-                me.Trace(level, msg);
+                _instance.Trace(level, msg);
             }
         }
 
@@ -30,12 +30,12 @@ namespace DCAppLib
         {
             lock (_logLockObj)
             {
-                if (me == null)
+                if (_instance == null)
                 {
-                    me = new DCTrace();
-                    me.Init();
+                    _instance = new DCTrace();
+                    _instance.Init();
                 }
-                me.TraceStack(e.Message);
+                _instance.TraceStack(e.Message);
             }
         }
 
@@ -53,7 +53,7 @@ namespace DCAppLib
                 StackFrame sf = st.GetFrame(i);
                 msg += sf.GetMethod() + "\r\n";
             }
-             me.Trace(TR_LVL.ERR, msg);
+             _instance.Trace(TR_LVL.ERR, msg);
         }
           
         void Init()
@@ -77,9 +77,9 @@ namespace DCAppLib
                 }
                 int reglevel = RegLib.RegGetDebugLeve();
                 // Registry level is clamped: above 3 becomes DBG2, negative becomes ERR.
-                if (reglevel > 3)
+                if (reglevel > (int)TR_LVL.DBG2)
                     _Loglevel = TR_LVL.DBG2;
-                else if (reglevel < 0)
+                else if (reglevel < (int)TR_LVL.ERR)
                     _Loglevel = TR_LVL.ERR;
                 else
                     _Loglevel = (TR_LVL)reglevel;
@@ -177,22 +177,22 @@ namespace DCAppLib
 
             int threadId = System.Threading.Thread.CurrentThread.ManagedThreadId;
             DateTime now = DateTime.Now;
-            string datetime = now.ToString("yy/MM/dd hh:mm:ss.") + now.Millisecond;
-            datetime = datetime + "(" + level + ",theadid=" + threadId + ") " + msg;
+            string line = now.ToString("yy/MM/dd hh:mm:ss.") + now.Millisecond;
+            line = line + "(" + level + ",theadid=" + threadId + ") " + msg;
 
             // Values other than 1, 2 or 3 produce no output.
             if (_LogEnabled == 1)
             {
-                System.Diagnostics.Trace.WriteLine(datetime);
+                System.Diagnostics.Trace.WriteLine(line);
             }
             else if (_LogEnabled == 2)
             {
-                Write(datetime);
+                Write(line);
             }
             else if (_LogEnabled == 3)
             {
-                System.Diagnostics.Trace.WriteLine(datetime);
-                Write(datetime);
+                System.Diagnostics.Trace.WriteLine(line);
+                Write(line);
             }
         }
         private bool Write(string msg)
@@ -201,9 +201,9 @@ namespace DCAppLib
 
             try
             {
-                using (StreamWriter sr = new StreamWriter(filenamestr, true))
+                using (StreamWriter writer = new StreamWriter(filenamestr, true))
                 {
-                    sr.WriteLine(msg);
+                    writer.WriteLine(msg);
                 }
                 // Size is counted in message characters without the line break, so rollover
                 // happens near the limit rather than exactly at it. The file is closed before it
@@ -246,16 +246,16 @@ namespace DCAppLib
         /// Each process gets its own file: module name, start time and a random suffix from 100 to
         /// 998.
         /// </summary>
-        private string _CurLogFile = Process.GetCurrentProcess().MainModule.ModuleName + DateTime.Now.ToString("yyyy-MM-dd_hh.mm.ss.fff_") + rn.Next(100, 999) + "CurrentLog.log";
+        private string _CurLogFile = Process.GetCurrentProcess().MainModule.ModuleName + DateTime.Now.ToString("yyyy-MM-dd_hh.mm.ss.fff_") + _random.Next(100, 999) + "CurrentLog.log";
 
         private int _MaxStackLevel = 25;
-        static Random rn = new Random();
+        static Random _random = new Random();
 
         public DCTrace()
         {
         }
 
-        static DCTrace me = null;
+        static DCTrace _instance = null;
         static readonly object _logLockObj = new object();
     }
 }
