@@ -169,14 +169,14 @@ namespace AdapterMonitor
             {
                 // Called for every event, not only plug/unplug. Other event types arrive as
                 // TrayEvent_None, so the handler must filter them.
-                TrayEvent te=TrayEvent.TrayEvent_None;
+                TrayEvent trayEvent=TrayEvent.TrayEvent_None;
                 if (e.type == (DCEventType)AwiccmgrRemoting.AWiCMgrEventCode.AdapterRemoval)
-                    te = TrayEvent.TrayEvent_AdapterRemoval;
+                    trayEvent = TrayEvent.TrayEvent_AdapterRemoval;
                 else if (e.type == (DCEventType)AwiccmgrRemoting.AWiCMgrEventCode.AdapterArrival)
-                    te = TrayEvent.TrayEvent_AdapterArrival;
+                    trayEvent = TrayEvent.TrayEvent_AdapterArrival;
 
-                TrayIconEventArgs trayevent = new TrayIconEventArgs(te, "");
-                AdapterAddRemove(this, trayevent);
+                TrayIconEventArgs trayIconEventArgs = new TrayIconEventArgs(trayEvent, "");
+                AdapterAddRemove(this, trayIconEventArgs);
             }
 
             if (AdapterConnect != null)
